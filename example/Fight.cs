@@ -9,7 +9,7 @@ public static class Fight {
 	public static Animation_Yaka yaka;
 	public static Animation_hadoken hadoken;
 	public static load_random background;
-	public static int frame;
+	static int frame;
 	static int[] shown;
 
 	public static void Main () {
