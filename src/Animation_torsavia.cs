@@ -202,9 +202,9 @@ public class Animation_torsavia : MonoBehaviour {
 
 	public void OnTriggerEnter2D(Collider2D ell) {
 		Debug.Log ("coucou");
-		// Damage is dealt only while the punch window is open, and it closes after the first hit,
-		// so one punch hurts once.
-		if (coup_de_poing_lancer) {
+		// Damage is dealt only when the enemy's body is touched while the punch window is open, and
+		// the window closes after the first hit, so one punch hurts once.
+		if (coup_de_poing_lancer && ell == ennemis.box_body) {
 			coup_de_poing_lancer = false;
 			Debug.Log ("tag:"+ell.tag);
 			ennemis.life_bar.poing_recu();

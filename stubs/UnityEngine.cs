@@ -185,8 +185,8 @@ namespace UnityEngine {
 
 	public static class Random {
 		static System.Random generator = new System.Random ();
-		// In [0, 1).
-		public static float value { get { return generator.Next (1 << 24) / (float)(1 << 24); } }
+		// In [0, 1], both ends included, as the engine's.
+		public static float value { get { return generator.Next ((1 << 24) + 1) / (float)(1 << 24); } }
 	}
 
 	public static class Debug {

@@ -48,7 +48,7 @@ public class FightTests {
 
 	[Fact]
 	public void Punch_at_close_range_hurts_once () {
-		Frames ("d", "d", "d", "d", "d", "d", "d", "d", "x", "x", "x");
+		Frames ("d", "d", "d", "d", "d", "d", "d", "d", "d", "x", "x", "x");
 		Assert.Equal (240, player2.life_bar.vie);
 		Assert.Equal (250, player1.life_bar.vie);
 	}
