@@ -10,14 +10,13 @@ public class Animation_hadoken : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		bool i = true;
 		if (Input.GetKey (KeyCode.D) && Input.GetKey (KeyCode.E) && Input.GetKey (KeyCode.Space)) {
 			hadoken = true;
 		}else{
 			hadoken = false;
 		}
 		// Animation 1 while D, E and Space are all held, otherwise 0.
-		if (hadoken == i) {
+		if (hadoken) {
 			animator.SetInteger ("animation", 1);
 		} else {
 			animator.SetInteger ("animation", 0);
