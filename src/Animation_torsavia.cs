@@ -222,10 +222,9 @@ public class Animation_torsavia : MonoBehaviour {
 
 	public void lancer_hadoken(){
 
-		Boule boule=null;
 		// The ball is placed at z -8, in front of the fighters.
 		var pos=new Vector3(transform.position.x+hado_ofset.x, transform.position.y+hado_ofset.y, -8);
-		boule=(Boule)Instantiate(hado_boule_original, pos, Quaternion.identity);
+		Boule boule=(Boule)Instantiate(hado_boule_original, pos, Quaternion.identity);
 		boule.transform.rotation=hado_boule_original.transform.rotation;
 		// The ball is always created; if the meter is too low it plays its fail animation and the
 		// thrower takes damage.

@@ -41,16 +41,14 @@ public class Boule : MonoBehaviour {
 		}
 		// An empty tag matches only objects whose tag is also empty.
 		if (ell.tag == tag_player_ennemis) {
-			Animation_torsavia p = null;
-			p=(Animation_torsavia) ell.gameObject.GetComponent(typeof(Animation_torsavia)) as Animation_torsavia;
+			Animation_torsavia p=(Animation_torsavia) ell.gameObject.GetComponent(typeof(Animation_torsavia));
 			p.life_bar.hado_recu();
 			is_destroy=true;
 			rigidbody2D.velocity = new Vector2 (0, 0);
 			ann.SetInteger ("ann", 2);
 		}
 		if (ell.tag == tag_hado_ennemis) {
-			Boule p = null;
-			p=(Boule) ell.gameObject.GetComponent(typeof(Boule)) as Boule;
+			Boule p=(Boule) ell.gameObject.GetComponent(typeof(Boule));
 			// Both balls are flagged at once, so the second trigger of the same clash returns here
 			// and the pair cancels only once.
 			if (p.is_destroy) {
