@@ -48,18 +48,18 @@ public class Boule : MonoBehaviour {
 			ann.SetInteger ("ann", 2);
 		}
 		if (ell.tag == tag_hado_ennemis) {
-			Boule p=(Boule) ell.gameObject.GetComponent(typeof(Boule));
+			Boule boule=(Boule) ell.gameObject.GetComponent(typeof(Boule));
 			// Both balls are flagged at once, so the second trigger of the same clash returns here
 			// and the pair cancels only once.
-			if (p.is_destroy) {
+			if (boule.is_destroy) {
 				return;
 			}
-			p.ann.SetInteger ("ann", 2);
+			boule.ann.SetInteger ("ann", 2);
 			ann.SetInteger ("ann", 2);
 			is_destroy=true;
-			p.is_destroy=true;
+			boule.is_destroy=true;
 			rigidbody2D.velocity = new Vector2 (0, 0);
-			p.rigidbody2D.velocity = new Vector2 (0, 0);
+			boule.rigidbody2D.velocity = new Vector2 (0, 0);
 		}
 	} 
 }
