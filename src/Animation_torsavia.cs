@@ -78,14 +78,6 @@ public class Animation_torsavia : MonoBehaviour {
 
 
 
-		// Stays zero unless the right key was pressed this very frame; only its y is read, and
-		// nothing uses it afterwards.
-		Vector2 last_velo = default(Vector2);
-		if (Input.GetKeyDown (keyRight)) {
-			last_velo = rigidbody2D.velocity;
-
-		}
-		float last_y = last_velo.y;
 		if (Input.GetKey (keyRight)) {
 			marche_droite = true;
 		} else {
