@@ -45,16 +45,14 @@ public class life_barscript : MonoBehaviour {
 		}
 	}
 	public bool can_lancer_hado(){
-		float i = 0.333f;
 		// A throw needs more than a third of the meter; at 0.333 or less it fails.
-		return hado_bar.value > i;
+		return hado_bar.value > 0.333f;
 	}
 	public bool lancer_hado(){
-		float i = 0.333f;
-		bool j=can_lancer_hado ();
-		if (j) {
-			hado_bar.setValue (hado_bar.value - i);
+		bool can_lancer=can_lancer_hado ();
+		if (can_lancer) {
+			hado_bar.setValue (hado_bar.value - 0.333f);
 		}
-		return j;
+		return can_lancer;
 	}
 }
